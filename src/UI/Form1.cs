@@ -435,7 +435,7 @@ public partial class Form1 : Form {
 			Synchronizer.SyncTimechanges(out error);
 			worker.ReportProgress(100, "");
 		} else {
-			if(Synchronizer.SyncDown()) {
+			if(Synchronizer.SyncDown(out error)) {
 				Synchronizer.SyncDownThreshold(out error);
 				worker.ReportProgress(2, "Sync 100%");
 			}

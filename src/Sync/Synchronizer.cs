@@ -15,16 +15,18 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using Acolhe_bioregistration.Model;
 
-namespace Acolhe_bioregistration
+namespace Acolhe_bioregistration.Sync
 {
-    public class Sync
+    public class Synchronizer
     {
         /// <summary>
-        /// Shared by StoreData, which enqueues, and every worker started by GetBackgroundWorker.
-        /// The synchronized wrapper makes each single call thread-safe.
+        /// Shared by StoreData (residents) or TecnicoController (staff), which enqueue, and the
+        /// UploadWorker of each. The synchronized wrapper makes each single call thread-safe.
         /// </summary>
-        private static System.Collections.Queue uploadQueue = Queue.Synchronized(new Queue());
+        public static readonly Queue UploadQueueAcolhidos = Queue.Synchronized(new Queue());
+        public static readonly Queue UploadQueueTecnicos = Queue.Synchronized(new Queue());
         public struct syncdown_struct
         {
             public string minutea;
@@ -42,76 +44,12 @@ namespace Acolhe_bioregistration
             public int threshold;
         }
 
-        public static List<Person> minuteaData { get; private set; }
+        public static List<Person> MinuteaData { get; private set; }
         
-        // Returns a BackgroundWorker that uploads new fingerprints to the server.
-        public static BackgroundWorker GetBackgroundWorker()
-        {
-            BackgroundWorker bw = new BackgroundWorker();
-            bw.WorkerSupportsCancellation = true;
-            bw.WorkerReportsProgress = false;
-            bw.DoWork += new DoWorkEventHandler(bw_DoWork);
-            // The worker starts right away. Every call starts another worker on the same queue.
-            bw.RunWorkerAsync(uploadQueue);
-            return bw;
-        }
-
-        private static void bw_DoWork(object sender, DoWorkEventArgs e)
-        {
-            BackgroundWorker bw = sender as BackgroundWorker;
-            Queue queue = e.Argument as Queue;
-            string error;
-
-            int timeout = 0;
-            while (!bw.CancellationPending)
-            {
-                // timeout counts 100 ms sleeps. Offline adds 10 (about 1 s), a failed upload adds
-                // 150 (about 15 s) and an empty queue adds 15 (about 1.5 s). Cancellation is seen
-                // within one sleep.
-                if (timeout > 0) {
-                    Thread.Sleep(100);
-                    timeout--;
-                    continue;
-                } else if (!NetMonitor.isOnline) {
-                    // Avoid spinning
-                    timeout += 10;
-                    continue;
-                }
-                if(queue.Count > 0) {
-                    string path = queue.Dequeue() as string;
-                    byte[] minutea = File.ReadAllBytes(path);
-
-                    bool canDelete,needlogin;
-                    SyncUp_Upload(minutea, out error, out canDelete, out needlogin,true);
-                    // The session is renewed before the next attempt. This file is still requeued
-                    // unless the server allowed deletion.
-                    if (needlogin) {
-                        Login.VerifyLogin(SettingsReader.username, SettingsReader.password);
-                    }
-
-                    if (canDelete) {
-                        Logger.log("bwDowork","Apagando minutea \"" + path + "\"");
-                        File.Delete(path);
-                    } else {
-                        Logger.log("bwDowork", "Colocando/Retornando minutea \"" + path + "\" para a fila");
-                        // A failed file goes to the back of the queue, so other pending files are
-                        // tried before it again.
-                        queue.Enqueue(path); 
-                        timeout += 150;
-                    }
-
-                } else {
-                    timeout += 15;
-                }
-                
-                Thread.Sleep(50);
-            }
-        }
-
         public static bool SyncDownThreshold(out string error)
         {
-            HttpWebRequest httpWebRequest2 = (HttpWebRequest)WebRequest.Create(SettingsReader.url_threshold);
-            httpWebRequest2.CookieContainer = SettingsReader.cookieContainer;
+            HttpWebRequest httpWebRequest2 = (HttpWebRequest)WebRequest.Create(SettingsReader.UrlThreshold);
+            httpWebRequest2.CookieContainer = SettingsReader.CookieContainer;
             error = "";
             httpWebRequest2.Method = "GET";
             httpWebRequest2.ContentType = "application/x-www-form-urlencoded";
@@ -167,14 +105,14 @@ namespace Acolhe_bioregistration
         }
         public static bool SyncDown(out string error)
         {
-            HttpWebRequest httpWebRequest2 = (HttpWebRequest)WebRequest.Create(SettingsReader.url_syncdown);
-            httpWebRequest2.CookieContainer = SettingsReader.cookieContainer;
+            HttpWebRequest httpWebRequest2 = (HttpWebRequest)WebRequest.Create(SettingsReader.UrlSyncdown);
+            httpWebRequest2.CookieContainer = SettingsReader.CookieContainer;
             error = "";
-            string list = Database.getExistingPacientDataJson();
+            string list = Database.GetExistingPacientDataJson();
             Version version = Assembly.GetExecutingAssembly().GetName().Version;
             string bioversion = version.Major + "." + version.Minor + "." + version.Build + "." + version.Revision;
             ASCIIEncoding encoding = new ASCIIEncoding();
-            string postData = "atuais=" + list + "&versao=" + bioversion + "&usuario=" + SettingsReader.username + "&senhaCriptografado=" + SettingsReader.password;
+            string postData = "atuais=" + list + "&versao=" + bioversion + "&usuario=" + SettingsReader.Username + "&senhaCriptografado=" + SettingsReader.Password;
             byte[] data = encoding.GetBytes(postData);
             httpWebRequest2.Method = "POST";
             httpWebRequest2.ContentType = "application/x-www-form-urlencoded";
@@ -194,7 +132,7 @@ namespace Acolhe_bioregistration
                     string content = new StreamReader(resp2.GetResponseStream()).ReadToEnd();
                     // lastSync is saved as soon as the body is read, before parsing, so a parse
                     // failure does not undo it.
-                    Properties.Settings.Default["lastSync"] = FingerprintTimestamp.getTimestamp();
+                    Properties.Settings.Default["lastSync"] = FingerprintTimestamp.Timestamp;
                     Properties.Settings.Default.Save();
 
                     Logger.log("SyncDown", "Syncdown completo, processando.");
@@ -276,8 +214,8 @@ namespace Acolhe_bioregistration
             // All removals, additions and name updates are collected first and handed to the
             // database in a single call. The matcher is then rebuilt from the database, not from
             // the parsed lists.
-            Database.synchronize(removePacients, newPacients, name_updates);
-            List<Database.SqlFingerprint> dataset = LoadMinutea();
+            Database.Synchronize(removePacients, newPacients, name_updates);
+            List<FingerprintTemplate> dataset = LoadMinutea();
             // If the database can't be read, the matcher keeps its previous data and true is still
             // returned.
             if (dataset != null)
@@ -288,11 +226,11 @@ namespace Acolhe_bioregistration
 
         // This guy here loads all fingerprints from the database and into
         // memory.
-        public static List<Database.SqlFingerprint> LoadMinutea()
+        public static List<FingerprintTemplate> LoadMinutea()
         {
             try
             {
-                return Database.getMinuteas();
+                return Database.GetMinuteas();
             }
             catch (SqlCeException e)
             {
@@ -307,7 +245,7 @@ namespace Acolhe_bioregistration
                                     "\n" +
                                     "O banco de dados foi apagado, por favor abre novamente.\n"
                                     , "Erro",MessageBoxButtons.OK,MessageBoxIcon.Error);
-                    File.Delete("acolhe8.sdf");
+                    File.Delete("acolhe10.sdf");
                     // lastSync is reset together with deleting the database.
                     Properties.Settings.Default["lastSync"] = 0L;
                     Properties.Settings.Default.Save();
@@ -319,44 +257,53 @@ namespace Acolhe_bioregistration
         }
 
         public static bool PopulateAfis() {
-            List<Database.SqlFingerprint> dataset = LoadMinutea();
+            List<FingerprintTemplate> dataset = LoadMinutea();
             if (dataset == null)
                 return false;
             PopulateAfis(dataset);
             return true;
         }
 
-        private static void PopulateAfis(List<Database.SqlFingerprint> dataset)
+        private static void PopulateAfis(List<FingerprintTemplate> dataset)
         {
-            minuteaData = new List<Person>();
+            List<Person> people = new List<Person>();
             long lastId = -1;
             int lastFinger = -1;
             Person record = null;
 
-            foreach (Database.SqlFingerprint sqlfp in dataset)
+            foreach (FingerprintTemplate sqlfp in dataset)
             {
                 Fingerprint fp = new Fingerprint();
-                fp.Template = (sqlfp.minutea);
-                fp.Finger = (Finger)sqlfp.finger;
+                fp.Template = (sqlfp.Minutea);
+                fp.Finger = (Finger)sqlfp.Finger;
 
                 // A new Person starts when the id changes or the finger number fails to rise, so
                 // same-id rows stay together only while consecutive and ascending. For example, id
                 // 7 with fingers 1, 4, 6 is one Person, and a following id 7 finger 2 starts a
                 // second one. The only exception is finger 2 right after finger 9, which stays in
                 // the current Person.
-                if (sqlfp.id != lastId || (sqlfp.finger <= lastFinger && (sqlfp.finger != 2 || lastFinger != 9)))
+                if (sqlfp.Id != lastId || (sqlfp.Finger <= lastFinger && (sqlfp.Finger != 2 || lastFinger != 9)))
                 {
                     record = new Person();
                     // Person.Id is an int, so the cast keeps the value only for ids within Int32
                     // range.
-                    record.Id = (int)sqlfp.id;
-                    minuteaData.Add(record);
+                    record.Id = (int)sqlfp.Id;
+                    people.Add(record);
                 }
 
                 record.Fingerprints.Add(fp);
-                lastId = sqlfp.id;
-                lastFinger = sqlfp.finger;
+                lastId = sqlfp.Id;
+                lastFinger = sqlfp.Finger;
             }
+            // AfisScanner holds this list from the load on, so later syncs refill it in place.
+            if (MinuteaData == null)
+                MinuteaData = people;
+            else
+                lock (MinuteaData)
+                {
+                    MinuteaData.Clear();
+                    MinuteaData.AddRange(people);
+                }
         }
         
         // Processes new fingerprints and enqueues them to upload
@@ -402,7 +349,7 @@ namespace Acolhe_bioregistration
             pos += fitnessBytes.Length;
             Array.Copy(minutea, 0, outBytes, pos, minutea.Length);
 
-            byte[] data = AsymmetricEncryption.Encrypt(outBytes, 8192, SettingsReader.publicKey);
+            byte[] data = AsymmetricEncryption.Encrypt(outBytes, 8192, SettingsReader.PublicKey);
 
             byte[] hash;
             string path;
@@ -419,18 +366,18 @@ namespace Acolhe_bioregistration
                 attempt++;
                 hash = System.Security.Cryptography.SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(ts_str));
                 path = BitConverter.ToString(hash).Replace("-", string.Empty).ToLower();
-                path = Path.Combine(SettingsReader.dataDirectory, path);
+                path = Path.Combine(SettingsReader.DataDirectory, path);
             } while (File.Exists(path));
             
 
             // The file is written before its path is queued, so the worker never dequeues a path
             // that isn't on disk yet.
             File.WriteAllBytes(path, data);
-            uploadQueue.Enqueue(path);
+            UploadQueueAcolhidos.Enqueue(path);
             Logger.log("StoreData", "Salvou arquivo \"" + path + "\" do acolhido " + id);
         }
 
-        private static bool SyncUp_Upload(byte[] minutea, out string error, out bool canDelete, out bool needLogin,bool isOnlineMode)
+        internal static bool SyncUp_Upload(string url, byte[] minutea, out string error, out bool canDelete, out bool needLogin,bool isOnlineMode)
         {
             needLogin = false;
             Dictionary<string, object> parameters = new Dictionary<string, object>();
@@ -441,7 +388,7 @@ namespace Acolhe_bioregistration
 
             try
             {
-                string content = FormUpload.MultipartFormDataPost(SettingsReader.url_syncup, "Bio-client", parameters);
+                string content = FormUpload.MultipartFormDataPost(url, "Bio-client", parameters);
 
                 JObject obj;
 
@@ -476,13 +423,13 @@ namespace Acolhe_bioregistration
         }
 
         public static bool SyncUp_Logfile() {
-            string logpath = Path.Combine(SettingsReader.logDirectory, "log.txt");
+            string logpath = Path.Combine(SettingsReader.LogDirectory, "log.txt");
             byte[] data = File.ReadAllBytes(logpath);
             Dictionary<string, object> parameters = new Dictionary<string, object>();
             parameters.Add("data", new FormUpload.FileParameter(data));
             try
             {
-                string content = FormUpload.MultipartFormDataPost(SettingsReader.url_syncup_log, "Bio-client", parameters);
+                string content = FormUpload.MultipartFormDataPost(SettingsReader.UrlSyncupLog, "Bio-client", parameters);
                 Logger.log("SyncUp_Logfile", "Enviou log com sucesso!");
             }
             catch (WebException e)
@@ -500,8 +447,8 @@ namespace Acolhe_bioregistration
             error = "";
             bool retrying = false;
             string[] dirs = {
-                SettingsReader.dataDirectory,
-                SettingsReader.directory
+                SettingsReader.DataDirectory,
+                SettingsReader.Directory
             }; 
             foreach(string dir in dirs) {
                 foreach(string filePath in Directory.EnumerateFiles(dir)) {
@@ -510,7 +457,7 @@ namespace Acolhe_bioregistration
                     byte[] minutea = File.ReadAllBytes(path);
 
                     bool canDelete,needlogin;
-                    if (SyncUp_Upload(minutea, out error, out canDelete, out needlogin, false)) {
+                    if (SyncUp_Upload(SettingsReader.UrlSyncup, minutea, out error, out canDelete, out needlogin, false)) {
                         Logger.log("SyncUp", "Enviou minutea " + path + " com sucesso..");
                         if (canDelete) {
                             Logger.log("SyncUp", "apagando arquivo..");
@@ -519,7 +466,7 @@ namespace Acolhe_bioregistration
                        retrying = false;
                     } else {
                         if (needlogin) {
-                            Login.VerifyLogin(SettingsReader.username, SettingsReader.password);
+                            Login.VerifyLogin(SettingsReader.Username, SettingsReader.Password);
                         }
                         
                         // A failed upload still deletes the file when the server says so.
@@ -554,11 +501,11 @@ namespace Acolhe_bioregistration
             }
 
             try {
-                FormUpload.MultipartFormDataPost(SettingsReader.url_syncTimechanges,"Bio-client",parameters);
+                FormUpload.MultipartFormDataPost(SettingsReader.UrlSyncTimechanges,"Bio-client",parameters);
                 error = "";
             } catch (WebException e) {
                 error = e.Message;
-                Logger.log("SyncTSUpload", e.Message + " : " + SettingsReader.url_syncTimechanges);
+                Logger.log("SyncTSUpload", e.Message + " : " + SettingsReader.UrlSyncTimechanges);
                 return false;
             }
             return true;
@@ -573,7 +520,7 @@ namespace Acolhe_bioregistration
 
             try
             {
-                string response = FormUpload.MultipartFormDataPost(SettingsReader.url_desligar, "Bio-client", parameters);
+                string response = FormUpload.MultipartFormDataPost(SettingsReader.UrlDesligar, "Bio-client", parameters);
                 if (response.Contains("REST:status:erro"))
                 {
                     string username = Properties.Settings.Default["username"] as string;
