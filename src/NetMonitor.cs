@@ -22,6 +22,7 @@ public static class NetMonitor {
 			} catch(WebException e) {
 				// An error status still means the server is there.
 				IsOnline = e.Response != null;
+				e.Response?.Close();
 			}
 			Thread.Sleep(3000);
 		}

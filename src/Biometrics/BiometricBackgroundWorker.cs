@@ -8,7 +8,7 @@ namespace Acolhe_bioregistration.Biometrics {
 /// <summary>
 /// Reads the fingerprint reader every interval on a thread of its own and raises OnScanComplete
 /// there: with the image of each finger put on it, with a message when a reading failed, and
-/// once with Strings.ReaderNotConnected while no reader is found (it keeps looking).
+/// with Strings.ReaderNotConnected every few seconds while no reader is found.
 /// </summary>
 public class BiometricBackgroundWorker : IDisposable {
 	private static readonly ILog Logger = LogManager.GetLogger(typeof(BiometricBackgroundWorker));
@@ -27,13 +27,10 @@ public class BiometricBackgroundWorker : IDisposable {
 	}
 
 	private void Run() {
-		var reported = false;
 		while(!_disposed) {
 			using(IBiometricDeviceService device = new BiometricDeviceServiceImpl()) {
 				if(!device.IsEnabled()) {
-					if(!reported)
-						Raise(new ImageScanEvent(null, Strings.ReaderNotConnected));
-					reported = true;
+					Raise(new ImageScanEvent(null, Strings.ReaderNotConnected));
 					Thread.Sleep(10 * _intervalMs);
 					continue;
 				}

@@ -55,6 +55,9 @@ namespace Acolhe_bioregistration.Sync
                 }
                 if(queue.Count > 0) {
                     string path = queue.Dequeue() as string;
+                    // SyncUp may have sent and deleted the file meanwhile.
+                    if (!File.Exists(path))
+                        continue;
                     byte[] minutea = File.ReadAllBytes(path);
 
                     bool canDelete,needlogin;

@@ -311,12 +311,6 @@ public partial class Form1 : Form {
 	}
 
 	private void Form1_FormClosing(object sender, FormClosingEventArgs e) {
-		EnableBiometrics(false);
-		for(var i = 0; i < _uploadBackgroundWorkers.Length; i++) {
-			_uploadBackgroundWorkers[i]?.Dispose();
-			_uploadBackgroundWorkers[i] = null;
-		}
-
 		DateTime today = DateTime.Today;
 		DateTime monthEnd = new DateTime(today.Year, today.Month,
 			DateTime.DaysInMonth(today.Year, today.Month));
@@ -345,6 +339,14 @@ public partial class Form1 : Form {
 		if(static_isSynchronized.Text.Contains("Falta sincronizar") && _hasLoggedIn)
 			if(MessageBox.Show("Tem certeza que quer fechar antes de sinchronizar?", "Tem certeza?", MessageBoxButtons.YesNo) == DialogResult.No)
 				e.Cancel = true;
+		// The reader and the uploads stop only once closing is certain.
+		if(e.Cancel)
+			return;
+		EnableBiometrics(false);
+		for(var i = 0; i < _uploadBackgroundWorkers.Length; i++) {
+			_uploadBackgroundWorkers[i]?.Dispose();
+			_uploadBackgroundWorkers[i] = null;
+		}
 	}
 
 	private void PopulateAcolhidoListview() {
