@@ -168,8 +168,9 @@ class Handler(BaseHTTPRequestHandler):
                 return self.reply("", 404)
             if route not in (self.login, self.syncdown) and not self.session():
                 return self.reply(ERRO)
-            route(data, fields)
+            answer = route(data, fields)
             save(self.data_path, data)
+        self.reply(*answer)
 
     def known(self, data, fields):
         return any(t["codigo"] == fields.get("usuario") and password_hash(t["senha"]) == fields.get("senhaCriptografado")
@@ -177,14 +178,14 @@ class Handler(BaseHTTPRequestHandler):
 
     def login(self, data, fields):
         if not self.known(data, fields):
-            return self.reply(ERRO)
+            return ERRO,
         token = secrets.token_hex(16)
         sessions.add(token)
-        self.reply("REST:status:ok", cookie=token)
+        return "REST:status:ok", 200, token
 
     def syncdown(self, data, fields):
         if not self.session() and not self.known(data, fields):
-            return self.reply(json.dumps([{"tipo": "erro", "mensagem": "Usuário ou senha incorretos"}]))
+            return json.dumps([{"tipo": "erro", "mensagem": "Usuário ou senha incorretos"}]),
         atuais = {int(a["id"]): int(a.get("ultimabiometria", 0)) for a in json.loads(fields.get("atuais") or "[]")}
         out, ativos = [], set()
         for a in data["acolhidos"]:
@@ -197,37 +198,37 @@ class Handler(BaseHTTPRequestHandler):
                         "ultimabiometria": a["ultimabiometria"]})
             out += [{"tipo": "minutea", "id": a["id"], "dedo": int(dedo), "minutea": t} for dedo, t in a["digitais"].items()]
         out += [{"tipo": "apagar", "id": i} for i in atuais if i not in ativos]
-        self.reply(json.dumps(out, ensure_ascii=False))
+        return json.dumps(out, ensure_ascii=False),
 
     def syncup(self, data, fields):
         try:
             record = rsa_decrypt(fields["minutea"])
         except (KeyError, ValueError):
-            return self.reply(json.dumps({"status": False, "mensagem": "Registro inválido", "apagar": False}))
+            return json.dumps({"status": False, "mensagem": "Registro inválido", "apagar": False}),
         if self.path.endswith("/tecnico"):
             data["recebidos"]["tecnicos"].append(json.loads(record.decode("utf-8")))
         else:
             timestamp, pacient, fitness = struct.unpack(">qqi", record[:20])
             data["recebidos"]["acolhidos"].append({"id": pacient, "timestamp": timestamp, "fitness": fitness,
                                                     "live": fields.get("live"), "minutea": base64.b64encode(record[20:]).decode()})
-        self.reply(json.dumps({"status": True, "mensagem": "", "apagar": True}))
+        return json.dumps({"status": True, "mensagem": "", "apagar": True}),
 
     def log(self, data, fields):
         data["recebidos"]["logs"].append(fields.get("data", ""))
-        self.reply("REST:status:ok")
+        return "REST:status:ok",
 
     def mudancas(self, data, fields):
         data["recebidos"]["mudancas"].append([fields[k] for k in sorted(fields, key=lambda k: int(k[8:-1]))])
-        self.reply("REST:status:ok")
+        return "REST:status:ok",
 
     def desligar(self, data, fields):
         match = [a for a in data["acolhidos"] if str(a["id"]) == fields.get("codigoPaciente") and a["ativo"]]
         if not match:
-            return self.reply("Acolhido não encontrado", 404)
+            return "Acolhido não encontrado", 404
         match[0]["ativo"] = False
         data["recebidos"]["desligamentos"].append({"id": match[0]["id"], "descricao": fields.get("descricao"),
                                                    "tipoDespacho": int(fields.get("tipoDespacho", 0))})
-        self.reply("REST:status:ok")
+        return "REST:status:ok",
 
 
 def main():
