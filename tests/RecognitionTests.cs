@@ -18,6 +18,7 @@ public class RecognitionTests : TestEnvironment {
 	public RecognitionTests() {
 		File.Delete("acolhe10.sdf");
 		Database.Initialize();
+		Assert.True(Login.VerifyLogin(Tecnico, Hash));
 	}
 
 	private static ImageScanEvent NextScan(string reader) {
@@ -53,8 +54,7 @@ public class RecognitionTests : TestEnvironment {
 			int caio = NewId(), davi = NewId();
 			Enrol(caio, "Caio", 40, 82);
 			Enrol(davi, "Davi", 70, 83);
-			Login.VerifyLogin(Tecnico, (string) typeof(Login).GetMethod("HashPassword", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] {Senha}));
-			Assert.True(Synchronizer.SyncDown(out _));
+				Assert.True(Synchronizer.SyncDown(out _));
 			var scanner = new AfisScanner(Synchronizer.MinuteaData);
 			var results = new List<AfisScanEvent>();
 			scanner.OnProcessComplete += (sender, e) => results.Add((AfisScanEvent) e);
@@ -81,8 +81,7 @@ public class RecognitionTests : TestEnvironment {
 			int gil = NewId();
 			int[] seeds = Enumerable.Range(91, 10).ToArray();
 			Enrol(gil, "Gil", 40, seeds);
-			Login.VerifyLogin(Tecnico, (string) typeof(Login).GetMethod("HashPassword", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] {Senha}));
-			Assert.True(Synchronizer.SyncDown(out _));
+				Assert.True(Synchronizer.SyncDown(out _));
 			Person probe = Synchronizer.MinuteaData.Single(p => p.Id == gil);
 
 			using(Answer(MessageBoxAnswer(DialogResult.OK))) {

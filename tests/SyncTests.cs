@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Reflection;
 using System.Windows.Forms;
 using Acolhe_bioregistration.Sync;
 using Xunit;
@@ -15,8 +14,6 @@ namespace Acolhe_bioregistration.Tests {
 /// Login and synchronisation with the stub server: what the main window's menu and workers call.
 /// </summary>
 public class SyncTests : TestEnvironment {
-	private static readonly string Hash = (string) typeof(Login).GetMethod("HashPassword", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] {Senha});
-
 	public SyncTests() {
 		File.Delete("acolhe10.sdf");
 		Database.Initialize();

@@ -26,6 +26,10 @@ namespace Acolhe_bioregistration.Tests {
 public abstract class TestEnvironment {
 	protected const string Tecnico = "9001";
 	protected const string Senha = "senha9001";
+	/// <summary>
+	/// The técnico's password as the login dialog sends it.
+	/// </summary>
+	protected static readonly string Hash = (string) typeof(Login).GetMethod("HashPassword", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] {Senha});
 	protected static readonly string Folder = Path.Combine(Path.GetTempPath(), "acolhe-tests-" + Guid.NewGuid().ToString("N"));
 	protected static readonly string Reader = Path.Combine(Folder, "finger.pgm");
 	private static int _nextId = 1000;
