@@ -2,12 +2,15 @@
 # Builds the program and starts it under Mono with the stand-ins of stubs/ (see README.md):
 # the Acolhe server on 127.0.0.1:1234 (unless one answers there already), the reader, whose
 # finger is the PGM file at $FTRSCAN_IMAGE (default run/finger.pgm; set it empty for no reader),
-# the Windows event log, and a display (Xvfb :99) when there is none.
+# the browser, the Windows event log, and a display (Xvfb :99) when there is none.
 # Everything the program and the server keep goes to run/ (or $ACOLHE_RUN).
 set -e
 root=$(cd "$(dirname "$0")" && pwd)
 run=${ACOLHE_RUN:-$root/run}
-mkdir -p "$run/eventlog/Security"
+mkdir -p "$run/eventlog/Security" "$run/http:/portal.example"
+# Mono runs a URL as a path under the working directory: the site's address leads to the
+# browser stand-in.
+ln -sf "$root/stubs/browser/open" "$run/http:/portal.example/site"
 dotnet build "$root/src/Acolhe_bioregistration.csproj" -nologo -v q
 if [ -z "$DISPLAY" ]; then
 	Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &

@@ -56,7 +56,7 @@ public class MainWindowTests : TestEnvironment {
 	}
 
 	[Fact]
-	public void CancelledLoginOpensOfflineWithThePlaceholderRow_AndSobreCountsTheResidents() {
+	public void CancelledLoginOpensOfflineWithThePlaceholderRow_AndTheMenusWork() {
 		OnUiThread(() => {
 			Form1 form = Open(false);
 			try {
@@ -72,6 +72,12 @@ public class MainWindowTests : TestEnvironment {
 				}
 				Assert.StartsWith("O aplicativo esta no modo offline.", texts[0]);
 				Assert.Contains("Acolhidos: 0", texts[1]);
+
+				// As start.sh does: Mono runs the site's address as a path, where the browser stand-in is.
+				Directory.CreateDirectory("http:/portal.example");
+				Run("ln", "-sf", Path.GetFullPath(Path.Combine(Stubs, "browser/open")), "http:/portal.example/site");
+				Call(form, "siteDoAcohleToolStripMenuItem_Click", null, EventArgs.Empty);
+				PumpUntil(() => File.Exists("browser.log") && File.ReadAllText("browser.log") == "http://portal.example/site\n");
 			} finally {
 				Close(form);
 			}

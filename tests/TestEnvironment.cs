@@ -80,10 +80,14 @@ public abstract class TestEnvironment {
 		return Interlocked.Increment(ref _nextId);
 	}
 
+	protected static readonly string Stubs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs");
+
 	protected static void Server(params object[] args) {
-		string script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/server/server.py");
-		var data = Environment.GetEnvironmentVariable("ACOLHE_SERVER_DATA");
-		var info = new ProcessStartInfo("python3", $"\"{script}\" --data \"{data}\" " + string.Join(" ", args.Select(a => $"\"{a}\""))) {UseShellExecute = false};
+		Run("python3", new object[] {Path.Combine(Stubs, "server/server.py"), "--data", Environment.GetEnvironmentVariable("ACOLHE_SERVER_DATA")}.Concat(args).ToArray());
+	}
+
+	protected static void Run(string program, params object[] args) {
+		var info = new ProcessStartInfo(program, string.Join(" ", args.Select(a => $"\"{a}\""))) {UseShellExecute = false};
 		using(Process process = Process.Start(info)) {
 			process.WaitForExit();
 			Assert.Equal(0, process.ExitCode);
