@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Acolhe_bioregistration.UI;
 using Xunit;
@@ -16,8 +15,6 @@ namespace Acolhe_bioregistration.Tests {
 public class MainWindowTests : TestEnvironment {
 	private static Form1 Open(bool login) {
 		File.Delete("acolhe10.sdf");
-		// As Application.Run does: the background workers report to this thread's message loop.
-		SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 		var form = new Form1();
 		var messages = new List<string>();
 		using(Answer(f => f is Login && (login ? LogIn(f) : Cancel(f)), MessageBoxAnswer(DialogResult.OK, messages)))
