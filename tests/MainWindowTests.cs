@@ -108,8 +108,14 @@ public class MainWindowTests : TestEnvironment {
 				SetField(form, "_manualSyncCooldown", 0L);
 				Call(form, "sinchronizarToolStripMenuItem_Click", null, EventArgs.Empty);
 				PumpUntil(() => Rows(form).Any(r => r.Text == $"{ana}"));
+				// Maria again: ticked again in the rebuilt list, and her record is not sent twice.
+				Put(Finger(11));
+				PumpUntil(() => Rows(form).Single(r => r.Text == $"{maria}").Checked);
+				Assert.Equal(Strings.FingerprintRegistered, Status(form));
 				Put(Finger(14));
 				PumpUntil(() => Rows(form).Single(r => r.Text == $"{ana}").Checked);
+				PumpUntil(() => Received("acolhidos").Any(r => (int) r["id"] == ana));
+				Assert.Single(Received("acolhidos"), r => (int) r["id"] == maria);
 			} finally {
 				Close(form);
 			}

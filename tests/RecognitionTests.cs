@@ -62,9 +62,10 @@ public class RecognitionTests : TestEnvironment {
 			scanner.HandleInput(Scan(Finger(82)), null);
 			Assert.True(results.Single().IsMatch);
 			Assert.Equal(caio, results.Single().Person.Id);
-			// Once registered, the same finger raises nothing more.
+			// Once registered, the same finger is still recognised, as already recognised.
 			scanner.HandleInput(Scan(Finger(82)), null);
-			Assert.Single(results);
+			Assert.False(results[0].IsRecent);
+			Assert.True(results[1].IsMatch && results[1].IsRecent);
 
 			// Davi's 55 is below his own threshold of 70.
 			scanner.HandleInput(Scan(Partial(83, 55)), null);

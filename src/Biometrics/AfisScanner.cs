@@ -9,8 +9,8 @@ namespace Acolhe_bioregistration.Biometrics {
 /// <summary>
 /// Recognises residents by one finger: the best match among the residents' templates counts
 /// when its score reaches that resident's threshold. The outcome comes through
-/// OnProcessComplete; a resident already recognised since the start raises nothing more, so a
-/// finger held on the reader is registered once.
+/// OnProcessComplete for every scan; a resident already recognised since the start comes with
+/// IsRecent, so a finger held on the reader is shown each time and registered once.
 /// </summary>
 public class AfisScanner {
 	private static readonly ILog Logger = LogManager.GetLogger(typeof(AfisScanner));
@@ -36,11 +36,10 @@ public class AfisScanner {
 		Person match = FindBestPersonMatch(matches, person, out float fitness);
 
 		bool isMatch = match != null && fitness >= Database.GetThreshold(match.Id);
-		if(isMatch && !_recent.Add(match.Id)) {
+		bool isRecent = isMatch && !_recent.Add(match.Id);
+		if(isRecent)
 			Logger.Debug($"Acolhido {match.Id} ja reconhecido");
-			return;
-		}
-		OnProcessComplete?.Invoke(this, new AfisScanEvent(image, isMatch, match, fitness));
+		OnProcessComplete?.Invoke(this, new AfisScanEvent(image, isMatch, match, fitness, isRecent));
 	}
 
 	private Person FindBestPersonMatch(List<Person> people, Person person, out float fitness) {

@@ -291,10 +291,13 @@ public partial class Form1 : Form {
 		}
 		if(_appState == AppState.Regular && ievent.IsMatch) {
 			Person match = ievent.Person;
-			Logger.Info($"Acolhido {match.Id} reconhecido f={ievent.Fitness}");
-			// Only the template of the first stored fingerprint is sent with the attendance
-			// record.
-			Synchronizer.StoreData(match.Id, match.Fingerprints[0].Template, (int) ievent.Fitness);
+			// A resident already recognised in this run is shown and ticked, not stored again.
+			if(!ievent.IsRecent) {
+				Logger.Info($"Acolhido {match.Id} reconhecido f={ievent.Fitness}");
+				// Only the template of the first stored fingerprint is sent with the attendance
+				// record.
+				Synchronizer.StoreData(match.Id, match.Fingerprints[0].Template, (int) ievent.Fitness);
+			}
 			MarkCheckbox(match.Id);
 		}
 	}
