@@ -265,6 +265,30 @@ public class MainWindowTests : TestEnvironment {
 		});
 	}
 
+	[Fact]
+	public void TecnicoRecordMadeOffline_IsSentAfterTheNextLogin() {
+		OnUiThread(() => {
+			Form1 form = Open(false);
+			try {
+				using(Answer(ChooseAndScan("Saindo", Finger(42)), MessageBoxAnswer(DialogResult.OK)))
+					Call(form, "tecnicosToolStripMenuItem_Click", null, EventArgs.Empty);
+			} finally {
+				Close(form);
+			}
+			// The next run starts with an empty queue; only the file is left.
+			Sync.Synchronizer.UploadQueueTecnicos.Clear();
+			string folder = Path.Combine(SettingsReader.Directory, "tecnicos");
+			Assert.NotEmpty(Directory.EnumerateFiles(folder));
+			form = Open(true);
+			try {
+				PumpUntil(() => Received("tecnicos").Any(t => (string) t["estado"] == "Saindo"));
+				PumpUntil(() => !Directory.EnumerateFiles(folder).Any());
+			} finally {
+				Close(form);
+			}
+		});
+	}
+
 	private static Func<Form, bool> ChooseAndScan(string state, string pgm) {
 		return form => {
 			RadioButton choice = form.Controls.OfType<RadioButton>().SingleOrDefault(r => r.Text == state);

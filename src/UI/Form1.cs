@@ -226,6 +226,9 @@ public partial class Form1 : Form {
 		if(PerformLogin(username ?? "")) {
 			// setup the Upload Worker
 			_uploadBackgroundWorkers[0] = new UploadWorker(SettingsReader.UrlSyncup, Synchronizer.UploadQueueAcolhidos);
+			// Técnicos' records that an earlier run left unsent are queued too.
+			foreach(FileInfo file in Directory.CreateDirectory(Path.Combine(SettingsReader.Directory, "tecnicos")).EnumerateFiles())
+				Synchronizer.UploadQueueTecnicos.Enqueue(file.FullName);
 			_uploadBackgroundWorkers[1] = new UploadWorker(SettingsReader.UrlSyncupTecnico, Synchronizer.UploadQueueTecnicos);
 			// Do a initial synchronization
 			sinchronizarToolStripMenuItem_Click(null, null);
