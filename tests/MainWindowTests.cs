@@ -277,7 +277,7 @@ public class MainWindowTests : TestEnvironment {
 			}
 			// The next run starts with an empty queue; only the file is left.
 			Sync.Synchronizer.UploadQueueTecnicos.Clear();
-			string folder = Path.Combine(SettingsReader.Directory, "tecnicos");
+			string folder = UI.Tecnico.TecnicoController.Folder;
 			Assert.NotEmpty(Directory.EnumerateFiles(folder));
 			form = Open(true);
 			try {

@@ -227,7 +227,7 @@ public partial class Form1 : Form {
 			// setup the Upload Worker
 			_uploadBackgroundWorkers[0] = new UploadWorker(SettingsReader.UrlSyncup, Synchronizer.UploadQueueAcolhidos);
 			// Técnicos' records that an earlier run left unsent are queued too.
-			foreach(FileInfo file in Directory.CreateDirectory(Path.Combine(SettingsReader.Directory, "tecnicos")).EnumerateFiles())
+			foreach(FileInfo file in Directory.CreateDirectory(TecnicoController.Folder).EnumerateFiles())
 				Synchronizer.UploadQueueTecnicos.Enqueue(file.FullName);
 			_uploadBackgroundWorkers[1] = new UploadWorker(SettingsReader.UrlSyncupTecnico, Synchronizer.UploadQueueTecnicos);
 			// Do a initial synchronization

@@ -25,6 +25,11 @@ public class TecnicoController {
 	private PictureBox _pictureBox;
 	private Label _status;
 
+	/// <summary>
+	/// Where the records wait until the server takes them.
+	/// </summary>
+	public static string Folder => Path.Combine(SettingsReader.Directory, "tecnicos");
+
 	public TecnicoController(BiometricBackgroundWorker biometricBackgroundWorker) {
 		_biometricBackgroundWorker = biometricBackgroundWorker;
 	}
@@ -78,9 +83,8 @@ public class TecnicoController {
 			codigo = SettingsReader.Username, estado = state.ToString(), timestamp = FingerprintTimestamp.Timestamp, minutea = template
 		});
 		byte[] data = AsymmetricEncryption.Encrypt(Encoding.UTF8.GetBytes(record), 8192, SettingsReader.PublicKey);
-		string directory = Path.Combine(SettingsReader.Directory, "tecnicos");
-		Directory.CreateDirectory(directory);
-		string path = Path.Combine(directory, Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Folder);
+		string path = Path.Combine(Folder, Guid.NewGuid().ToString("N"));
 		File.WriteAllBytes(path, data);
 		Synchronizer.UploadQueueTecnicos.Enqueue(path);
 		Logger.Info($"Salvou o horario ({state}) do tecnico {SettingsReader.Username} em \"{path}\"");
