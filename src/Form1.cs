@@ -638,7 +638,7 @@ namespace Acolhe_bioregistration
 
             int unsendDataCounter = 0;
             try {
-                foreach (string path in new string[] { SettingsReader.dataDirectory, SettingsReader.directory }) {
+                foreach (string path in new string[] { SettingsReader.dataDirectory, SettingsReader.directory }.Where(Directory.Exists)) {
                     foreach (string f in Directory.EnumerateFiles(path)) {
                         unsendDataCounter++;
                     }
@@ -721,7 +721,7 @@ namespace Acolhe_bioregistration
                 if (hasLoggedIn)
                 {
                     label_modo_offline.Visible = false;
-                    AutoUpdater.Start("http://portal.example/update.xml");
+                    AutoUpdater.Start("https://portal.example/update.xml");
                 }
             }
             catch (Exception ex) {}
@@ -764,7 +764,7 @@ namespace Acolhe_bioregistration
             } else if (dt.Day < 15)
             {
                 bool found = false;
-                foreach (string path in new string[] { SettingsReader.dataDirectory, SettingsReader.directory })
+                foreach (string path in new string[] { SettingsReader.dataDirectory, SettingsReader.directory }.Where(Directory.Exists))
                 {
                     foreach (string f in Directory.EnumerateFiles(path))
                     {
@@ -773,9 +773,12 @@ namespace Acolhe_bioregistration
                         if (lastModified.Month < dt.Month || lastModified.Year < dt.Year)
                         {
                             MessageBox.Show("É essencial que os dados sejam sincronizados no final do mês!\n\nAinda falta sincronizar dados para a prestacão das contas!");
+                            found = true;
                             break;
                         }
                     }
+                    if (found)
+                        break;
                 }
             }
 
@@ -856,6 +859,7 @@ namespace Acolhe_bioregistration
             }
             finally
             {
+                this.login.Dispose();
                 this.login = null;
             }
 
@@ -905,11 +909,13 @@ namespace Acolhe_bioregistration
             }
             else if(e.ProgressPercentage== 100)
             {
-                bw_synchronize[0] = null;
+                if (bw_synchronize[0] == sender)
+                    bw_synchronize[0] = null;
             }
             else if (e.ProgressPercentage == 99)
             {
-                bw_synchronize[1] = null;
+                if (bw_synchronize[1] == sender)
+                    bw_synchronize[1] = null;
                 populateAcolhidoListview();
             }
 
@@ -1028,6 +1034,7 @@ namespace Acolhe_bioregistration
                     MessageBox.Show("Não consegiu achar biometria suficiente do acolhido.\nPode ser que o acolhido não tem 10 digitais cadastrado no sistema.", "Erro");
                 }
             }
+            f.Dispose();
         }
 
     private void label_modo_offline_Click(object sender, EventArgs e)
@@ -1055,6 +1062,7 @@ namespace Acolhe_bioregistration
             {
                 listViewAcolhidos.Items.Remove(item);
             }
+            df.Dispose();
         }
     }
 

@@ -77,7 +77,7 @@ namespace Acolhe_bioregistration
             pq.Fingerprints.Add(f);
             this.afis.Extract(pq);
 
-            List<Person> persons = afis.Identify(pq, probes).ToList();
+            List<Person> persons = afis.Identify(pq, probes.Where(p => p != null)).ToList();
 
             if (persons != null && persons.Count > 0)
             {

@@ -139,7 +139,13 @@ public class MainWindowTests : TestEnvironment {
 				Assert.False(form.IsDisposed);
 				Put(Finger(15));
 				PumpUntil(() => Rows(form).Single(r => r.Text == $"{lia}").Checked);
+
+				// Before the 15th closing looks through the record folders; one that is gone is passed over.
+				Directory.Delete(SettingsReader.DataDirectory, true);
+				using(Answer(MessageBoxAnswer(DialogResult.No)))
+					Call(form, "Form1_FormClosing", form, new FormClosingEventArgs(CloseReason.UserClosing, false));
 			} finally {
+				Directory.CreateDirectory(SettingsReader.DataDirectory);
 				File.Delete(record);
 				Close(form);
 			}

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text;
 using System.Windows.Forms;
 using Acolhe_bioregistration.Sync;
 using Xunit;
@@ -52,6 +53,36 @@ public class SyncTests : TestEnvironment {
 			Assert.True(Synchronizer.SyncDown(out _));
 			Assert.DoesNotContain(Database.GetPacientNames(), n => n.Id == rui);
 			Assert.DoesNotContain(Synchronizer.MinuteaData, p => p.Id == rui);
+		});
+	}
+
+	[Fact]
+	public void SyncDownWithoutASession_SendsTheCodeAsTyped_AndFailsOnAnAnswerThatIsNoList() {
+		OnUiThread(() => {
+			int bia = NewId();
+			Enrol(bia, "Bia", 40, 74);
+			Server("tecnico", "joão+1", Senha);
+			Assert.True(Login.VerifyLogin("joão+1", Hash));
+			foreach(Cookie cookie in SettingsReader.CookieContainer.GetCookies(new Uri(SettingsReader.Hostname)))
+				cookie.Expired = true;
+			Assert.True(Synchronizer.SyncDown(out _));
+			Assert.Contains(Database.GetPacientNames(), n => n.Id == bia);
+
+			using(var listener = new HttpListener()) {
+				listener.Prefixes.Add("http://127.0.0.1:1299/");
+				listener.Start();
+				listener.BeginGetContext(result => {
+					HttpListenerContext context = listener.EndGetContext(result);
+					byte[] body = Encoding.UTF8.GetBytes("REST:status:erro");
+					context.Response.OutputStream.Write(body, 0, body.Length);
+					context.Response.Close();
+				}, null);
+				Properties.Settings.Default["hostname"] = "http://127.0.0.1:1299/";
+				Properties.Settings.Default["lastSync"] = 1234L;
+				Assert.False(Synchronizer.SyncDown(out string error));
+				Assert.NotEmpty(error);
+				Assert.Equal(1234L, Properties.Settings.Default["lastSync"]);
+			}
 		});
 	}
 

@@ -112,7 +112,7 @@ namespace Acolhe_bioregistration.Sync
             Version version = Assembly.GetExecutingAssembly().GetName().Version;
             string bioversion = version.Major + "." + version.Minor + "." + version.Build + "." + version.Revision;
             ASCIIEncoding encoding = new ASCIIEncoding();
-            string postData = "atuais=" + list + "&versao=" + bioversion + "&usuario=" + SettingsReader.Username + "&senhaCriptografado=" + SettingsReader.Password;
+            string postData = "atuais=" + WebUtility.UrlEncode(list) + "&versao=" + bioversion + "&usuario=" + WebUtility.UrlEncode(SettingsReader.Username) + "&senhaCriptografado=" + WebUtility.UrlEncode(SettingsReader.Password);
             byte[] data = encoding.GetBytes(postData);
             httpWebRequest2.Method = "POST";
             httpWebRequest2.ContentType = "application/x-www-form-urlencoded";
@@ -130,17 +130,23 @@ namespace Acolhe_bioregistration.Sync
                         return false;
                     }
                     string content = new StreamReader(resp2.GetResponseStream()).ReadToEnd();
-                    // lastSync is saved as soon as the body is read, before parsing, so a parse
-                    // failure does not undo it.
+                    Logger.log("SyncDown", "Syncdown completo, processando.");
+                    bool parsed = SyncDown_Parse(content);
+                    // lastSync is saved only once the body was parsed and applied.
                     Properties.Settings.Default["lastSync"] = FingerprintTimestamp.Timestamp;
                     Properties.Settings.Default.Save();
-
-                    Logger.log("SyncDown", "Syncdown completo, processando.");
-                    return SyncDown_Parse(content);
+                    return parsed;
                 }
             }
             catch (WebException e)
             {
+                Logger.log("SyncDown", e.Message);
+                error = e.Message;
+                return false;
+            }
+            catch (JsonReaderException e)
+            {
+                // A body that isn't the JSON list, e.g. when the session expired.
                 Logger.log("SyncDown", e.Message);
                 error = e.Message;
                 return false;

@@ -175,7 +175,7 @@ public partial class Form1 : Form {
 		var numfiles = 0;
 		try {
 			numfiles += new[] {SettingsReader.DataDirectory, SettingsReader.Directory}
-				.SelectMany(Directory.EnumerateFiles).Count();
+				.Where(Directory.Exists).SelectMany(Directory.EnumerateFiles).Count();
 		} catch(DirectoryNotFoundException) {
 		}
 		var additionalInfo = $"\nAtualizar acolhidos: {minute}";
@@ -327,16 +327,19 @@ public partial class Form1 : Form {
 		if(static_isSynchronized.Text.Contains("Falta sincronizar") && monthEnd.Day == today.Day) {
 			MessageBox.Show("É essencial que os dados sejam sincronizados no final do mês!\n\nAinda falta sincronizar dados para a prestacão das contas!");
 		} else if(today.Day < 15) {
-			foreach(string dir in new [] {SettingsReader.DataDirectory, SettingsReader.Directory}) {
+			bool found = false;
+			foreach(string dir in new [] {SettingsReader.DataDirectory, SettingsReader.Directory}.Where(Directory.Exists)) {
 				foreach(string file in Directory.EnumerateFiles(dir)) {
 					DateTime time = new FileInfo(file).LastWriteTime;
 					if(time.Month < today.Month || time.Year < today.Year) {
 						MessageBox.Show("É essencial que os dados sejam sincronizados no final do mês!\n\nAinda falta sincronizar dados para a prestacão das contas!");
-						// Leaves only the current directory's loop, so the warning can appear once
-						// per directory.
+						// Leaves both loops, so the warning appears once.
+						found = true;
 						break;
 					}
 				}
+				if(found)
+					break;
 			}
 		}
 
@@ -418,6 +421,7 @@ public partial class Form1 : Form {
 			Properties.Settings.Default["hostname"] = SettingsReader.Hostname;
 		}
 		finally {
+			_login.Dispose();
 			_login = null;
 		}
 		_hasLoggedIn = true;
@@ -464,9 +468,12 @@ public partial class Form1 : Form {
 		if(e.ProgressPercentage < 80) {
 			SetToolstrip(e.UserState as string);
 		} else if(e.ProgressPercentage == 100) {
-			_bwSynchronize[0] = null;
+			// A worker that a later sync replaced leaves the slot to its successor.
+			if(_bwSynchronize[0] == sender)
+				_bwSynchronize[0] = null;
 		} else if(e.ProgressPercentage == 99) {
-			_bwSynchronize[1] = null;
+			if(_bwSynchronize[1] == sender)
+				_bwSynchronize[1] = null;
 			PopulateAcolhidoListview();
 		}
 		if(e.ProgressPercentage == 2) {
@@ -561,6 +568,7 @@ public partial class Form1 : Form {
 					"Erro");
 			}
 		}
+		mfp.Dispose();
 	}
 
 	private void label_modo_offline_Click(object sender, EventArgs e) {
@@ -583,6 +591,7 @@ public partial class Form1 : Form {
 			// The row is removed only when the dialog confirms.
 			if(popup.ShowDialog() == DialogResult.OK)
 				listViewAcolhidos.Items.Remove(item);
+			popup.Dispose();
 		}
 	}
 

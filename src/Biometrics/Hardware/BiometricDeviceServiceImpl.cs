@@ -232,7 +232,11 @@ namespace Acolhe_bioregistration.Biometrics.Hardware
                passando o identificador do dispositivo e a instância da estrutura como parâmetros. 
                Isso preenche a estrutura com o tamanho da imagem.*/
             _FTRSCAN_IMAGE_SIZE size = default(_FTRSCAN_IMAGE_SIZE);
-            ftrScanGetImageSize(this._device, out size);
+            if (!ftrScanGetImageSize(this._device, out size))
+            {
+                error = Strings.ReaderNotConnected;
+                return null;
+            }
             // Aloca um array de bytes para armazenar a imagem do sensor.
             /* Essa parte aloca um array de bytes chamado "image" que terá o mesmo tamanho da imagem do sensor,
              conforme indicado pela propriedade "nImageSize" da estrutura _FTRSCAN_IMAGE_SIZE.*/
@@ -283,6 +287,7 @@ namespace Acolhe_bioregistration.Biometrics.Hardware
                 else
                 {
                     Logger.Debug(string.Format("Escaneado com erro desconhecido {0}", err));
+                    error = Strings.Error;
                 }
                
             }
