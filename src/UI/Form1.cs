@@ -327,19 +327,13 @@ public partial class Form1 : Form {
 		if(static_isSynchronized.Text.Contains("Falta sincronizar") && monthEnd.Day == today.Day) {
 			MessageBox.Show("É essencial que os dados sejam sincronizados no final do mês!\n\nAinda falta sincronizar dados para a prestacão das contas!");
 		} else if(today.Day < 15) {
-			bool found = false;
-			foreach(string dir in new [] {SettingsReader.DataDirectory, SettingsReader.Directory}.Where(Directory.Exists)) {
-				foreach(string file in Directory.EnumerateFiles(dir)) {
-					DateTime time = new FileInfo(file).LastWriteTime;
-					if(time.Month < today.Month || time.Year < today.Year) {
-						MessageBox.Show("É essencial que os dados sejam sincronizados no final do mês!\n\nAinda falta sincronizar dados para a prestacão das contas!");
-						// Leaves both loops, so the warning appears once.
-						found = true;
-						break;
-					}
-				}
-				if(found)
+			foreach(string file in new [] {SettingsReader.DataDirectory, SettingsReader.Directory}.Where(Directory.Exists).SelectMany(Directory.EnumerateFiles)) {
+				DateTime time = new FileInfo(file).LastWriteTime;
+				if(time.Month < today.Month || time.Year < today.Year) {
+					MessageBox.Show("É essencial que os dados sejam sincronizados no final do mês!\n\nAinda falta sincronizar dados para a prestacão das contas!");
+					// One warning, whichever folder holds the file.
 					break;
+				}
 			}
 		}
 
