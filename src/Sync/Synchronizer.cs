@@ -48,23 +48,23 @@ namespace Acolhe_bioregistration.Sync
         
         public static bool SyncDownThreshold(out string error)
         {
-            HttpWebRequest httpWebRequest2 = (HttpWebRequest)WebRequest.Create(SettingsReader.UrlThreshold);
-            httpWebRequest2.CookieContainer = SettingsReader.CookieContainer;
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(SettingsReader.UrlThreshold);
+            request.CookieContainer = SettingsReader.CookieContainer;
             error = "";
-            httpWebRequest2.Method = "GET";
-            httpWebRequest2.ContentType = "application/x-www-form-urlencoded";
-            httpWebRequest2.ContentLength = 0;
-            HttpWebResponse resp2 = null;
+            request.Method = "GET";
+            request.ContentType = "application/x-www-form-urlencoded";
+            request.ContentLength = 0;
+            HttpWebResponse response = null;
             try
             {
-                resp2 = (HttpWebResponse)httpWebRequest2.GetResponse();
+                response = (HttpWebResponse)request.GetResponse();
 
-                if (resp2.StatusCode != HttpStatusCode.OK)
+                if (response.StatusCode != HttpStatusCode.OK)
                 {
-                    Logger.log("SyncDownThreshold", "Erro baixando o novo threshold: " + resp2.StatusCode);
+                    Logger.log("SyncDownThreshold", "Erro baixando o novo threshold: " + response.StatusCode);
                     return false;
                 }
-                string content  = new StreamReader(resp2.GetResponseStream()).ReadToEnd();
+                string content  = new StreamReader(response.GetResponseStream()).ReadToEnd();
 
                 int newThreshold;
                 try
@@ -90,10 +90,10 @@ namespace Acolhe_bioregistration.Sync
             }
             finally
             {
-                if(resp2 != null)
-                    // Sometimes resp2 might be NULL because of InternetConnection errors.
+                if(response != null)
+                    // Sometimes response might be NULL because of InternetConnection errors.
                     try {
-                        resp2.Close();
+                        response.Close();
                     }
                     catch (Exception e)
                     {
@@ -105,8 +105,8 @@ namespace Acolhe_bioregistration.Sync
         }
         public static bool SyncDown(out string error)
         {
-            HttpWebRequest httpWebRequest2 = (HttpWebRequest)WebRequest.Create(SettingsReader.UrlSyncdown);
-            httpWebRequest2.CookieContainer = SettingsReader.CookieContainer;
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(SettingsReader.UrlSyncdown);
+            request.CookieContainer = SettingsReader.CookieContainer;
             error = "";
             string list = Database.GetExistingPacientDataJson();
             Version version = Assembly.GetExecutingAssembly().GetName().Version;
@@ -114,22 +114,22 @@ namespace Acolhe_bioregistration.Sync
             ASCIIEncoding encoding = new ASCIIEncoding();
             string postData = "atuais=" + WebUtility.UrlEncode(list) + "&versao=" + bioversion + "&usuario=" + WebUtility.UrlEncode(SettingsReader.Username) + "&senhaCriptografado=" + WebUtility.UrlEncode(SettingsReader.Password);
             byte[] data = encoding.GetBytes(postData);
-            httpWebRequest2.Method = "POST";
-            httpWebRequest2.ContentType = "application/x-www-form-urlencoded";
-            httpWebRequest2.ContentLength = data.Length;
+            request.Method = "POST";
+            request.ContentType = "application/x-www-form-urlencoded";
+            request.ContentLength = data.Length;
             try
             {
-                using (Stream stream = httpWebRequest2.GetRequestStream())
+                using (Stream stream = request.GetRequestStream())
                 {
                     stream.Write(data, 0, data.Length);
                 }
-                using (HttpWebResponse resp2 = (HttpWebResponse)httpWebRequest2.GetResponse())
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                 {
-                    if (resp2.StatusCode != HttpStatusCode.OK)
+                    if (response.StatusCode != HttpStatusCode.OK)
                     {
                         return false;
                     }
-                    string content = new StreamReader(resp2.GetResponseStream()).ReadToEnd();
+                    string content = new StreamReader(response.GetResponseStream()).ReadToEnd();
                     Logger.log("SyncDown", "Syncdown completo, processando.");
                     bool parsed = SyncDown_Parse(content);
                     // lastSync is saved only once the body was parsed and applied.
