@@ -280,7 +280,7 @@ namespace Acolhe_bioregistration.Sync
             foreach (FingerprintTemplate sqlfp in dataset)
             {
                 Fingerprint fp = new Fingerprint();
-                fp.Template = (sqlfp.Minutea);
+                fp.Template = sqlfp.Minutea;
                 fp.Finger = (Finger)sqlfp.Finger;
 
                 // A new Person starts when the id changes or the finger number fails to rise, so
@@ -319,12 +319,12 @@ namespace Acolhe_bioregistration.Sync
             long timestamp;
             long id;
             byte[] idBytes, timestampBytes;
-            // Ticks count 100 ns units, so dividing by 10,000,000 gives whole seconds since
+            // Ticks count 100 ns units, so dividing by TicksPerSecond gives whole seconds since
             // 1970-01-01, e.g. 15,000,000 ticks becomes 1 second. Day and month are both 01, so
             // the parse gives the same date under either order.
             timestamp = DateTime.UtcNow.Ticks - DateTime.Parse("01/01/1970 00:00:00").Ticks;
-            timestamp /= 10000000;
-            id = (long)id_;
+            timestamp /= TimeSpan.TicksPerSecond;
+            id = id_;
 
             // This is so the pacient doesn't miss his\her turn after registering the fingerprint.
             Database.SetLastRegistered(id_);
@@ -343,10 +343,9 @@ namespace Acolhe_bioregistration.Sync
                 Array.Reverse(timestampBytes);
                 Array.Reverse(fitnessBytes);
             }
-            int hack = 0;
-            outBytes = new byte[minutea.Length + idBytes.Length + timestampBytes.Length + fitnessBytes.Length + hack];
+            outBytes = new byte[minutea.Length + idBytes.Length + timestampBytes.Length + fitnessBytes.Length];
 
-            int pos = hack;
+            int pos = 0;
             Array.Copy(timestampBytes, 0, outBytes, pos, timestampBytes.Length);
             pos += timestampBytes.Length;
             Array.Copy(idBytes, 0, outBytes, pos, idBytes.Length);
@@ -533,9 +532,8 @@ namespace Acolhe_bioregistration.Sync
                     string password = Properties.Settings.Default["password"] as string;
                     if (firstRun && Login.VerifyLogin(username,password))
                     {
-                        // firstRun=false is an assignment passed as the argument, so the retry
-                        // after a successful re-login happens only once.
-                        return DesligarPacient(pacienteId,type,justification,out error, firstRun=false);
+                        // The retry after a successful re-login happens only once.
+                        return DesligarPacient(pacienteId,type,justification,out error, firstRun: false);
                     }
                     error = "Erro desligando acolhido";
                     return false;
