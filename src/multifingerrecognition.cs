@@ -16,8 +16,8 @@ namespace Acolhe_bioregistration
         /// </summary>
         Person[] probes = new Person[10];
         
-        private float fingers3Minscore = (float)35.5;
-        private float fingers5Minscore = (float)30;
+        private float fingers3Minscore = 35.5f;
+        private float fingers5Minscore = 30;
         /// <summary>
         /// Best score per finger slot, written only at indices 0 to 9 through Person.Id.
         /// fingerprints keeps the scan template that produced it.
@@ -34,9 +34,8 @@ namespace Acolhe_bioregistration
             this.InitializeComponent();
 
             afis = new AfisEngine();
-            // Identify reports only candidates reaching this score, which is the same value as
-            // fingers5Minscore.
-            afis.Threshold = (float)30;
+            // Identify reports only candidates reaching this score.
+            afis.Threshold = fingers5Minscore;
             
             // Capped at 44. A single finger reaching this score confirms the resident on its own.
             this.regularThreshold = Math.Min(44, regularThreshold);
@@ -263,7 +262,7 @@ namespace Acolhe_bioregistration
             this.pictureBox1_overlay.Location = new Point(0, 0);
             this.pictureBox1_overlay.Image = null;
             // Covers the close button, Escape through CancelButton, and Close() alike.
-            this.FormClosing += Form1_FormClosing;
+            this.FormClosing += MultiFingerRecognition_FormClosing;
         }
 
         private void button3_Click(object sender, EventArgs e)
@@ -271,7 +270,7 @@ namespace Acolhe_bioregistration
             this.Close();
         }
 
-        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        private void MultiFingerRecognition_FormClosing(object sender, FormClosingEventArgs e)
         {
             this.closed = true;
         }
