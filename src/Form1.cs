@@ -365,7 +365,7 @@ namespace Acolhe_bioregistration
         public Form1()
         {
             AppDomain currentDomain = AppDomain.CurrentDomain;
-            currentDomain.UnhandledException += new UnhandledExceptionEventHandler(MyHandler);
+            currentDomain.UnhandledException += new UnhandledExceptionEventHandler(UnhandledExceptionHandler);
 
             Database.initialize();
 
@@ -373,7 +373,7 @@ namespace Acolhe_bioregistration
             SettingsReader.InitializeDefaults();
         }
 
-        static void MyHandler(object sender, UnhandledExceptionEventArgs args)
+        static void UnhandledExceptionHandler(object sender, UnhandledExceptionEventArgs args)
         {
             Exception e = (Exception)args.ExceptionObject;
             Logger.log("Exception", e.ToString());
@@ -570,14 +570,14 @@ namespace Acolhe_bioregistration
                             appState = AppState.REGULAR;
                             if (mfr.checkScoreConditions())
                             {
-                                int idd = mfr.getId();
-                                AddRecentFingerprint(idd);
+                                int upd_id = mfr.getId();
+                                AddRecentFingerprint(upd_id);
 
                                 foreach (ListViewItem item in listViewAcolhidos.Items)
                                 {
                                     int? id = ((ListViewItem)item).Tag as int?;
                                     if (id != null)
-                                        if (id == idd)
+                                        if (id == upd_id)
                                         {
                                             listViewAcolhidos.ItemCheck -= listView_ItemCheck;
                                             item.Checked = true;
@@ -589,9 +589,9 @@ namespace Acolhe_bioregistration
                                 byte[] combinedBuffer = null;
                                 int fitness = -1;
                                 mfr.getBestMatch(out fitness, out combinedBuffer);
-                                Logger.log("handleInput", "Acolhido " + idd + " reconhecido (multi) f=" + fitness);
+                                Logger.log("handleInput", "Acolhido " + upd_id + " reconhecido (multi) f=" + fitness);
 
-                                Sync.StoreData(idd, combinedBuffer, fitness);
+                                Sync.StoreData(upd_id, combinedBuffer, fitness);
                             }
                         }
                     }
@@ -748,7 +748,7 @@ namespace Acolhe_bioregistration
             enableBiometrics(true);
 
             contextMenuListview.Enabled = hasLoggedIn;
-            listViewAcolhidos.MouseClick += listView1_MouseClick;
+            listViewAcolhidos.MouseClick += listViewAcolhidos_MouseClick;
 
             Logger.log("Form1_Load", "Abriu a programa, offline=" + !hasLoggedIn);
         }
@@ -1042,7 +1042,7 @@ namespace Acolhe_bioregistration
 
     }
 
-    private void listView1_MouseClick(object sender, MouseEventArgs e)
+    private void listViewAcolhidos_MouseClick(object sender, MouseEventArgs e)
     {
         if (e.Button == MouseButtons.Right)
             if(listViewAcolhidos.FocusedItem!=null)

@@ -45,13 +45,13 @@ public partial class Form1 : Form {
 	}
 
 	public Form1() {
-		AppDomain.CurrentDomain.UnhandledException += MyHandler;
+		AppDomain.CurrentDomain.UnhandledException += UnhandledExceptionHandler;
 		Database.Initialize();
 		InitializeComponent();
 		SettingsReader.InitializeDefaults();
 	}
 
-	private static void MyHandler(object sender, UnhandledExceptionEventArgs args) {
+	private static void UnhandledExceptionHandler(object sender, UnhandledExceptionEventArgs args) {
 		var e = (Exception) args.ExceptionObject;
 		Logger.Warn(e);
 		MessageBox.Show(e.ToString());
@@ -161,15 +161,15 @@ public partial class Form1 : Form {
 	}
 
 	private void sobreToolStripMenuItem_Click(object sender, EventArgs e) {
-		long ls = (long) Properties.Settings.Default["lastSync"];
-		string minute = "data desconhecido";
-		if(ls > 0) {
+		long lastSync = (long) Properties.Settings.Default["lastSync"];
+		string dateString = "data desconhecido";
+		if(lastSync > 0) {
 			// lastSync is Unix seconds: 86400 gives 2 January 1970 00:00 UTC, then converted to
 			// local time. Zero or less shows "unknown".
 			DateTime orig = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-			DateTime ldt = orig.AddSeconds(ls);
+			DateTime ldt = orig.AddSeconds(lastSync);
 			ldt = ldt.ToLocalTime();
-			minute = ldt.ToShortDateString() + " " + ldt.ToShortTimeString();
+			dateString = ldt.ToShortDateString() + " " + ldt.ToShortTimeString();
 		}
 		// Count files not sent
 		var numfiles = 0;
@@ -178,7 +178,7 @@ public partial class Form1 : Form {
 				.Where(Directory.Exists).SelectMany(Directory.EnumerateFiles).Count();
 		} catch(DirectoryNotFoundException) {
 		}
-		var additionalInfo = $"\nAtualizar acolhidos: {minute}";
+		var additionalInfo = $"\nAtualizar acolhidos: {dateString}";
 		additionalInfo += $"\nDados não enviados: {numfiles}";
 		additionalInfo += $"\nAcolhidos: {Database.GetNumPacients()}";
 		MessageBox.Show("Programa para cadastramento de dados biometricos na sistema Acolhe.\n" + additionalInfo, "Sobre", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -255,20 +255,20 @@ public partial class Form1 : Form {
 		if(!_hasLoggedIn) {
 			label_modo_offline.Visible = true;
 		}
-		long ldt = (long) Properties.Settings.Default["lastSync"];
-		string minute = "Data desconhecido";
-		if(ldt > 0) {
+		long lastSync = (long) Properties.Settings.Default["lastSync"];
+		string dateString = "Data desconhecido";
+		if(lastSync > 0) {
 			DateTime orig = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-			DateTime dt = orig.AddSeconds(ldt);
+			DateTime dt = orig.AddSeconds(lastSync);
 			dt = dt.ToLocalTime();
-			minute = dt.ToShortDateString() + " " + dt.ToShortTimeString();
+			dateString = dt.ToShortDateString() + " " + dt.ToShortTimeString();
 		}
-		label_last_syncdown.Text = "Baixou acolhidos: " + minute;
+		label_last_syncdown.Text = "Baixou acolhidos: " + dateString;
 
 		pictureBox1_overlay.Image = Properties.Resources.Red;
 		EnableBiometrics(true);
 		SetEnabledState(contextMenuListview, _hasLoggedIn);
-		listViewAcolhidos.MouseClick += listView1_MouseClick;
+		listViewAcolhidos.MouseClick += listViewAcolhidos_MouseClick;
 		_afisScanner.OnProcessComplete += _afisScanner_OnProcessComplete;
 
 		Logger.Info("Abriu a programa, offline=" + !_hasLoggedIn);
@@ -355,17 +355,17 @@ public partial class Form1 : Form {
 	private void PopulateAcolhidoListview() {
 		listViewAcolhidos.Items.Clear();
 		listViewAcolhidos.ItemCheck -= listView_ItemCheck;
-		List<Database.NameId> naida = Database.GetPacientNames();
+		List<Database.NameId> names = Database.GetPacientNames();
 		var added = new SortedSet<int>();
 		// With no records a single placeholder row without a Tag is shown; the context menu and
 		// the multi-finger picker skip untagged rows.
-		if(naida.Count == 0) {
+		if(names.Count == 0) {
 			var item = new ListViewItem("-");
 			item.SubItems.Add("Falta sincronizar..");
 			listViewAcolhidos.Items.Add(item);
 		} else {
 			var lastRegistered = Database.GetLastRegistered();
-			foreach(Database.NameId nameId in naida) {
+			foreach(Database.NameId nameId in names) {
 				// The set keeps the first row per id; ids without fingerprints get no row.
 				if(!added.Contains((int)nameId.Id)) {
 					var element = new ListViewItem($"{nameId.Id}");
@@ -471,15 +471,15 @@ public partial class Form1 : Form {
 			PopulateAcolhidoListview();
 		}
 		if(e.ProgressPercentage == 2) {
-			var ldt = (long) Properties.Settings.Default["lastSync"];
-			string minute = "Data desconhecido";
-			if(ldt > 0) {
+			var lastSync = (long) Properties.Settings.Default["lastSync"];
+			string dateString = "Data desconhecido";
+			if(lastSync > 0) {
 				var orig = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-				DateTime dt = orig.AddSeconds(ldt);
+				DateTime dt = orig.AddSeconds(lastSync);
 				dt = dt.ToLocalTime();
-				minute = dt.ToShortDateString() + " " + dt.ToShortTimeString();
+				dateString = dt.ToShortDateString() + " " + dt.ToShortTimeString();
 			}
-			label_last_syncdown.Text = "Baixou acolhidos: " + minute;
+			label_last_syncdown.Text = "Baixou acolhidos: " + dateString;
 		}
 	}
 
@@ -533,17 +533,17 @@ public partial class Form1 : Form {
 	}
 
 	private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
-		List<FingerprintTemplate> lit = new List<FingerprintTemplate>();
+		List<FingerprintTemplate> uncheckedRows = new List<FingerprintTemplate>();
 		foreach(ListViewItem lvi in listViewAcolhidos.Items) {
-			var x = (int?)lvi.Tag;
+			var id = (int?)lvi.Tag;
 			// Only tagged, not yet checked people are offered for multi-finger recognition.
-			if(x != null && !lvi.Checked) {
-				var item = new FingerprintTemplate { Id = x.Value };
-				lit.Add(item);
+			if(id != null && !lvi.Checked) {
+				var item = new FingerprintTemplate { Id = id.Value };
+				uncheckedRows.Add(item);
 			}
 		}
 		MultiFingerPickPacient mfp = new MultiFingerPickPacient();
-		mfp.SetData(lit, Database.GetPacientNames());
+		mfp.SetData(uncheckedRows, Database.GetPacientNames());
 		if(mfp.ShowDialog() == DialogResult.OK) {
 			int target = -1;
 			for(int j = 0; j < Synchronizer.MinuteaData.Count; j++) {
@@ -568,7 +568,7 @@ public partial class Form1 : Form {
 	private void label_modo_offline_Click(object sender, EventArgs e) {
 	}
 
-	private void listView1_MouseClick(object sender, MouseEventArgs e) {
+	private void listViewAcolhidos_MouseClick(object sender, MouseEventArgs e) {
 		if(e.Button == MouseButtons.Right) {
 			var focusedItem = listViewAcolhidos.FocusedItem;
 			if(focusedItem != null && focusedItem.Bounds.Contains(e.Location)) {
