@@ -540,7 +540,7 @@ namespace Acolhe_bioregistration
 
                         foreach (ListViewItem item in listViewAcolhidos.Items)
                         {
-                            int? id = ((ListViewItem)item).Tag as int?;
+                            int? id = item.Tag as int?;
                             if (id != null)
                                 if (id == p.Id && id != null)
                                 {
@@ -575,7 +575,7 @@ namespace Acolhe_bioregistration
 
                                 foreach (ListViewItem item in listViewAcolhidos.Items)
                                 {
-                                    int? id = ((ListViewItem)item).Tag as int?;
+                                    int? id = item.Tag as int?;
                                     if (id != null)
                                         if (id == upd_id)
                                         {
@@ -1003,7 +1003,7 @@ namespace Acolhe_bioregistration
             // Pass the unchecked rows to filter
             foreach (ListViewItem item in listViewAcolhidos.Items)
             {
-                int? id = ((ListViewItem)item).Tag as int?;
+                int? id = item.Tag as int?;
                 if (id != null)
                     if (!item.Checked)
                     {
@@ -1055,9 +1055,7 @@ namespace Acolhe_bioregistration
         ListViewItem item = listViewAcolhidos.FocusedItem;
         if (item != null && item.Tag != null)
         {
-            object id = item.Tag;
-
-            DesligamentoForm df = new DesligamentoForm(type, (int)id);
+            DesligamentoForm df = new DesligamentoForm(type, (int)item.Tag);
             if (df.ShowDialog() == DialogResult.OK)
             {
                 listViewAcolhidos.Items.Remove(item);

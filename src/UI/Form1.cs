@@ -493,7 +493,7 @@ public partial class Form1 : Form {
 				foreach(BackgroundWorker backgroundWorker in _bwSynchronize)
 					backgroundWorker?.CancelAsync();
 
-				for(var i = 0; i < 2; i++) {
+				for(var i = 0; i < _bwSynchronize.Length; i++) {
 					var bw = new BackgroundWorker { WorkerSupportsCancellation = true, WorkerReportsProgress = true };
 					bw.DoWork += bw_atualizar;
 					bw.ProgressChanged += bw_atualizar_cb;
