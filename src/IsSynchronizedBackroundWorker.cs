@@ -18,8 +18,7 @@ public class IsSynchronizedBackroundWorker {
 
 	private void Run() {
 		while(true) {
-			int waiting = new[] {SettingsReader.DataDirectory, SettingsReader.Directory}
-				.Where(System.IO.Directory.Exists).SelectMany(System.IO.Directory.EnumerateFiles).Count();
+			int waiting = SettingsReader.WaitingRecords.Count();
 			string text = waiting > 0 ? $"Falta sincronizar {waiting} registro(s)." : "Todos os registros foram sincronizados.";
 			try {
 				_label.Invoke((MethodInvoker) delegate { _label.Text = text; });

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 
 namespace Acolhe_bioregistration {
@@ -23,6 +25,12 @@ public static class SettingsReader {
 	public static string Directory => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Acolhe_bioregistration");
 	public static string DataDirectory => Path.Combine(Directory, "data");
 	public static string LogDirectory => Path.Combine(Directory, "log");
+
+	/// <summary>
+	/// The records waiting to be sent, in DataDirectory and Directory; a missing folder has none.
+	/// </summary>
+	public static IEnumerable<string> WaitingRecords => new[] {DataDirectory, Directory}
+		.Where(System.IO.Directory.Exists).SelectMany(System.IO.Directory.EnumerateFiles);
 
 	/// <summary>
 	/// The técnico's code, and the password hash (senhaCriptografado) once the login succeeded.

@@ -174,8 +174,7 @@ public partial class Form1 : Form {
 		// Count files not sent
 		var numfiles = 0;
 		try {
-			numfiles += new[] {SettingsReader.DataDirectory, SettingsReader.Directory}
-				.Where(Directory.Exists).SelectMany(Directory.EnumerateFiles).Count();
+			numfiles += SettingsReader.WaitingRecords.Count();
 		} catch(DirectoryNotFoundException) {
 		}
 		var additionalInfo = $"\nAtualizar acolhidos: {dateString}";
@@ -327,7 +326,7 @@ public partial class Form1 : Form {
 		if(static_isSynchronized.Text.Contains("Falta sincronizar") && monthEnd.Day == today.Day) {
 			MessageBox.Show("É essencial que os dados sejam sincronizados no final do mês!\n\nAinda falta sincronizar dados para a prestacão das contas!");
 		} else if(today.Day < 15) {
-			foreach(string file in new [] {SettingsReader.DataDirectory, SettingsReader.Directory}.Where(Directory.Exists).SelectMany(Directory.EnumerateFiles)) {
+			foreach(string file in SettingsReader.WaitingRecords) {
 				DateTime time = new FileInfo(file).LastWriteTime;
 				if(time.Month < today.Month || time.Year < today.Year) {
 					MessageBox.Show("É essencial que os dados sejam sincronizados no final do mês!\n\nAinda falta sincronizar dados para a prestacão das contas!");
