@@ -138,15 +138,9 @@ namespace Acolhe_bioregistration.Sync
                     return parsed;
                 }
             }
-            catch (WebException e)
+            // JsonReaderException: a body that isn't the JSON list, e.g. when the session expired.
+            catch (Exception e) when (e is WebException || e is JsonReaderException)
             {
-                Logger.log("SyncDown", e.Message);
-                error = e.Message;
-                return false;
-            }
-            catch (JsonReaderException e)
-            {
-                // A body that isn't the JSON list, e.g. when the session expired.
                 Logger.log("SyncDown", e.Message);
                 error = e.Message;
                 return false;
